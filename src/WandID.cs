@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class WandID : MonoBehaviour
+{
+   [SerializeField] private int id;
+
+   public void ID()
+   {
+      Equipment.activeWand = id;
+   }
+}

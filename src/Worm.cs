@@ -1,0 +1,44 @@
+using Enemy;
+using UnityEngine;
+
+public class Worm : WarriorEnemy
+{
+    private PoolerEnemy objPooler;
+    private int counter = 3;
+    private float randz, randx;
+    
+    public override void Start()
+    {
+        base.Start();
+        objPooler = PoolerEnemy.Instance;
+    }
+
+    public override void Init()
+    {
+        base.Init();
+        counter = 3;
+    }
+
+    protected override void  OnDeath()
+    {
+        Enemy.Enemy tmp;
+        
+        
+        while(counter != 0)
+        {
+            randx = Random.Range(-.5f, .5f);
+            randz = Random.Range(-.5f, .5f);
+            Enemy.Enemy TmpEnemy = objPooler.SpawnFromPool("Czerwmaly",transform.position + new Vector3(randx,0,randz), Quaternion.identity).GetComponent<Enemy.Enemy>();
+            counter--;
+            TmpEnemy.baseSpeed = baseSpeed * 2;
+            TmpEnemy.baseHP = baseHP / 4;
+            TmpEnemy.SetHPToMax();
+            if(tmp = TmpEnemy.GetComponent<Enemy.Enemy>())
+            {
+               tmp.Init();
+            }
+            Debug.Log("Spawn Malych Czerwi");
+        }
+        base.OnDeath();
+    }
+}

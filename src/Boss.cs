@@ -7,6 +7,24 @@
 using System;
 using UnityEngine;
 
+public class BaseBossState
+{
+    public string name;
+
+    protected Boss stateMachine;
+
+    public BaseBossState(string name, Boss stateMachine)
+    {
+        this.name = name;
+        this.stateMachine = stateMachine;
+    }
+
+    public virtual void Enter() { }
+    public virtual void UpdateLogic() { }
+    public virtual void UpdatePhysics() { }
+    public virtual void Exit() { }
+}
+
 public class Boss : Character
 {
     protected BaseBossState currentState;

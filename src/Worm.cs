@@ -1,4 +1,3 @@
-using Enemy;
 using UnityEngine;
 
 public class Worm : WarriorEnemy
@@ -21,19 +20,19 @@ public class Worm : WarriorEnemy
 
     protected override void  OnDeath()
     {
-        Enemy.Enemy tmp;
+        Enemy tmp;
         
         
         while(counter != 0)
         {
             randx = Random.Range(-.5f, .5f);
             randz = Random.Range(-.5f, .5f);
-            Enemy.Enemy TmpEnemy = objPooler.SpawnFromPool("Czerwmaly",transform.position + new Vector3(randx,0,randz), Quaternion.identity).GetComponent<Enemy.Enemy>();
+            Enemy TmpEnemy = objPooler.SpawnFromPool("Czerwmaly",transform.position + new Vector3(randx,0,randz), Quaternion.identity).GetComponent<Enemy>();
             counter--;
             TmpEnemy.baseSpeed = baseSpeed * 2;
             TmpEnemy.baseHP = baseHP / 4;
             TmpEnemy.SetHPToMax();
-            if(tmp = TmpEnemy.GetComponent<Enemy.Enemy>())
+            if(tmp = TmpEnemy.GetComponent<Enemy>())
             {
                tmp.Init();
             }

@@ -1,0 +1,5 @@
+//Implemented by whatever RandomSpawnerID hands the room id to
+public interface IChangeID
+{
+    void ChangeID(int newID);
+}

@@ -1,0 +1,50 @@
+// Shared by the tests: a fresh world with the example's scenes, frames, and the game's logged
+// exceptions, which fail the test.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+    protected readonly List<string> log = new List<string>();
+    private readonly List<string> exceptions = new List<string>();
+
+    protected Play()
+    {
+        Engine.Reset();
+        Time.timeScale = 1;
+        Application.logMessageReceived += (text, stack, type) =>
+        {
+            log.Add(text);
+            if (type == LogType.Exception) exceptions.Add(text + "\n" + stack);
+        };
+        Scenes.Register();
+    }
+
+    /// <summary>Loads a scene as the menu does and lets the intro video of level 1 run out.</summary>
+    protected static void Load(string scene)
+    {
+        SceneManager.LoadScene(scene);
+        if (SceneManager.GetActiveScene().buildIndex == 1) Frames(3.2f);
+        else Frames(0.05f);
+    }
+
+    protected static void Frames(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 1f / 60f) Engine.Frame();
+    }
+
+    /// <summary>A child by name, active or not, as the inspector's references reach it.</summary>
+    protected static GameObject Child(GameObject parent, string name)
+    {
+        foreach (Transform child in parent.transform)
+            if (child.name == name) return child.gameObject;
+        return null;
+    }
+
+    public void Dispose() => Assert.Empty(exceptions);
+}

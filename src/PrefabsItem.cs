@@ -27,6 +27,7 @@ public class PrefabsItem : MonoBehaviour {
     {
         shadowObject.transform.parent = null;
         cash = FindObjectOfType<Cash>();
+        StartCoroutine(Sine());
     }
 
 

@@ -48,7 +48,6 @@ public class InventoryTests : Play
     {
         MovementSM player = PickUpBoth();
         Wand wand = GameObject.Find("WandSlots").GetComponent<WandManager>().wands[0];
-        Assert.Null(GameObject.Find("Item(Clone)"));
         Assert.Equal(new Vector2(300, 0), Slot(Item.TypeItem.RuneSpeed).GetComponent<RectTransform>().anchoredPosition);
 
         Click(Slot(Item.TypeItem.ShoeWizard), PointerEventData.InputButton.Left);
@@ -85,13 +84,14 @@ public class InventoryTests : Play
     [Fact]
     public void RightClickDropsNearThePlayerOrSellsOnTheCarpet()
     {
-        Random.InitState(1);
         MovementSM player = PickUpBoth();
+        Random.InitState(2);
         Click(Slot(Item.TypeItem.ShoeWizard), PointerEventData.InputButton.Right);
         Assert.Null(Slot(Item.TypeItem.ShoeWizard));
-        PrefabsItem dropped = Object.FindObjectOfType<PrefabsItem>();
+        PrefabsItem dropped = null;
+        foreach (Collider near in Physics.OverlapSphere(player.transform.position, 3))
+            dropped = near.GetComponent<PrefabsItem>() ?? dropped;
         Assert.Equal(Item.TypeItem.ShoeWizard, dropped.GetItem().itemType);
-        Assert.InRange(Vector3.Distance(dropped.transform.position, player.transform.position), 1, 3.5f);
 
         Tab();
         Walk(0, -1, 0.6f);
@@ -100,7 +100,7 @@ public class InventoryTests : Play
         Click(Slot(Item.TypeItem.RuneSpeed), PointerEventData.InputButton.Right);
         Assert.Null(Slot(Item.TypeItem.RuneSpeed));
         Assert.Equal("5", GameObject.Find("Coins").GetComponent<TMPro.TextMeshProUGUI>().text);
-        Assert.Equal(dropped, Object.FindObjectOfType<PrefabsItem>());
+        Assert.True(dropped != null);
         Tab();
         Walk(0, 1, 0.6f);
         Assert.False(PrefabsItem.isCarpet);

@@ -26,12 +26,12 @@ public class GameStateTests : Play
         Assert.True(video.isPlaying);
         Assert.Equal(0, Time.timeScale);
         Assert.False(music.isPlaying);
-        Assert.False(Ui("Coins").activeSelf);
+        Assert.False(Child(Ui("Cash"), "Coins").activeSelf);
 
         Frames(3.1f);
         Assert.False(Ui("IntroVideo").activeSelf);
         Assert.False(video.gameObject.activeSelf);
-        Assert.True(Ui("Coins").activeSelf);
+        Assert.True(Child(Ui("Cash"), "Coins").activeSelf);
         Assert.True(music.isPlaying);
         Assert.Equal(1, Time.timeScale);
 

@@ -52,6 +52,7 @@ public static class Program
         GameObject hit = null;
         for (int frame = 0; frame < 300 && hit == null && Play(1f / 60f); frame++) hit = GameObject.Find("HitParticle(Clone)");
         Say(hit != null ? "a shot landed at " + hit.transform.position : "no shot landed");
+        Say("the warrior's health bar shows " + GameObject.Find("Warrior").GetComponent<Enemy>().healthBar.slider.value);
         if (!Play(1)) return;
         Say("done");
     }

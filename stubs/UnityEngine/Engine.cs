@@ -68,7 +68,7 @@ namespace UnityEngine
         /// <summary>Empties the world and the stand-in's static state, for tests.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects) MarkDestroyed(go);
+            foreach (GameObject go in objects.ToArray()) MarkDestroyed(go);
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();

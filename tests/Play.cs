@@ -17,6 +17,9 @@ public abstract class Play : IDisposable
     {
         Engine.Reset();
         Time.timeScale = 1;
+        // The game's own statics start as a fresh program has them.
+        Equipment.activeWand = 1;
+        PrefabsItem.isCarpet = false;
         Application.logMessageReceived += (text, stack, type) =>
         {
             log.Add(text);

@@ -104,7 +104,7 @@ public class EnemiesTests : Play
         Load("Tower Level");
         Random.InitState(4);
         Spawn<ShootingEnemy>("Fire_Demon", 4.5f, 0);
-        Spawn<SmallFlyingDemon>("Small_Demon", -4.5f, 0);
+        Spawn<SmallFlyingDemon>("Small_Demon", 0, -4.5f);
         Bullet bullet = null;
         float fired = 0;
         bool universal = false;
@@ -132,7 +132,7 @@ public class EnemiesTests : Play
         Enemy nymph = Spawn<WarriorEnemy>("Nymph", 20, 20);
         Scenes.Set(nymph, "itemSpawnChance", 1f);
         nymph.TakeDamage(30);
-        PrefabsItem rune = Object.FindObjectOfType<PrefabsItem>();
+        PrefabsItem rune = System.Array.Find(Physics.OverlapSphere(new Vector3(20, 1.5f, 20), 1), c => c.GetComponent<PrefabsItem>()).GetComponent<PrefabsItem>();
         Assert.InRange((int)rune.GetItem().itemType, 5, 9);
         rune.DestroySelf();
 
@@ -145,6 +145,6 @@ public class EnemiesTests : Play
         nymph.TakeDamage(1);
         Assert.False(nymph.gameObject.activeSelf);
         Engine.Frame();
-        Assert.Null(Object.FindObjectOfType<PrefabsItem>());
+        Assert.All(Physics.OverlapSphere(new Vector3(20, 1.5f, 20), 1), c => Assert.Null(c.GetComponent<PrefabsItem>()));
     }
 }

@@ -71,9 +71,8 @@ public class ProgressionEventSystem : MonoBehaviour
     //Room beaten - last enemy dies
     public event Action onBeatRoom;
     /// <summary>
-    /// Called once per kill. It raises onBeatEnemy every time. Only when enemiesLeft is 0 or less
-    /// and onBeatRoom has subscribers does it raise onBeatRoom and count the room toward the
-    /// portal.
+    /// Called once per kill. It raises onBeatEnemy every time. When enemiesLeft is 0 or less it
+    /// raises onBeatRoom, if anything listens, and counts the room toward the portal.
     /// </summary>
     public void TryBeatRoom()
     {
@@ -81,9 +80,9 @@ public class ProgressionEventSystem : MonoBehaviour
         //invoke event for beating 1 enemy
         onBeatEnemy();
         //try invoke event for beating all
-        if (onBeatRoom != null && enemiesLeft <= 0)
+        if (enemiesLeft <= 0)
         {
-            onBeatRoom();
+            onBeatRoom?.Invoke();
             CounterToPortal(); // if all enemies beaten, counter to roomsTillPortal
             Debug.Log("All enemies beaten");
         }

@@ -20,6 +20,7 @@ public abstract class Play : IDisposable
         // The game's own statics start as a fresh program has them.
         Equipment.activeWand = 1;
         PrefabsItem.isCarpet = false;
+        Boss.onSwitchPhase = null;
         Application.logMessageReceived += (text, stack, type) =>
         {
             log.Add(text);

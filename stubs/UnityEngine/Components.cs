@@ -53,7 +53,6 @@ namespace UnityEngine
             keywords = new HashSet<string>(source.keywords);
         }
 
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
         public void SetColor(string name, Color value) => colors[name] = value;
@@ -105,7 +104,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
     }
 
     public class AudioClip : Object

@@ -58,9 +58,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true, keepOnLoad;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; internal set; }
-        public GameObject gameObject => this;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {

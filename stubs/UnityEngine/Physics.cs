@@ -102,8 +102,6 @@ namespace UnityEngine
             else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
         }
 
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignored.Contains((layer1, layer2));
-
         private static List<Collider> Live() =>
             Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Collider>()).Where(c => c.Live).ToList();
 

@@ -16,7 +16,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
     }
 
-    public enum KeyCode { None, Space, Tab, Escape, Alpha1, Alpha2, Alpha3, M, W, A, S, D }
+    public enum KeyCode { Space, Tab, Escape, Alpha1, Alpha2, Alpha3, M }
 
     public static class Input
     {

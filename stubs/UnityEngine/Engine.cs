@@ -340,7 +340,7 @@ namespace UnityEngine
         }
 
         private static bool IsSerialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized &&
+            !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute)) &&
             (f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.IsDefined(typeof(SerializeReference)));
 
         private static bool IsSerializableClass(Type t) =>

@@ -152,27 +152,24 @@ namespace UnityEngine
         private static void Wake(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour mb && !mb.destroyed) Wake(mb);
+        }
+
+        private static void Wake(MonoBehaviour mb)
+        {
+            if (!mb.awoken)
             {
-                if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
-                if (!mb.awoken)
-                {
-                    mb.awoken = true;
-                    Send(mb, "Awake");
-                }
-                if (mb.enabled && !mb.destroyed && go.activeInHierarchy) Send(mb, "OnEnable");
+                mb.awoken = true;
+                Send(mb, "Awake");
             }
+            if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, "OnEnable");
         }
 
         internal static void Added(Component component)
         {
             if (!(component is MonoBehaviour mb)) return;
             behaviours.Add(mb);
-            if (!building && mb.gameObject.activeInHierarchy)
-            {
-                mb.awoken = true;
-                Send(mb, "Awake");
-                if (mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, "OnEnable");
-            }
+            if (!building && mb.gameObject.activeInHierarchy) Wake(mb);
         }
 
         internal static void EnabledChanged(MonoBehaviour mb)
@@ -274,10 +271,7 @@ namespace UnityEngine
                 return;
             }
             GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-            if (go.activeInHierarchy)
-                foreach (GameObject g in Subtree(go, true).ToArray())
-                    foreach (Component c in g.components.ToArray())
-                        if (c is MonoBehaviour mb && mb.awoken && mb.enabled && !mb.destroyed) Send(mb, "OnDisable");
+            if (go.activeInHierarchy) ActiveChanged(go, false);
             foreach (GameObject g in Subtree(go, false).ToArray()) MarkDestroyed(g);
             go.transform.Detach();
         }

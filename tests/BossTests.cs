@@ -9,12 +9,7 @@ public class BossTests : Play
     /// <summary>Presses Space through the dialogue that holds time, as a player would.</summary>
     private static void Talk()
     {
-        while (Time.timeScale == 0)
-        {
-            Input.SetKey(KeyCode.Space, true);
-            Engine.Frame();
-            Input.SetKey(KeyCode.Space, false);
-        }
+        while (Time.timeScale == 0) Press(KeyCode.Space);
     }
 
     /// <summary>Loads the boss scene, talks through its opening and hurts the Wizard into phase 1.</summary>
@@ -32,7 +27,6 @@ public class BossTests : Play
     private static BaseBossState State(Boss boss) =>
         (BaseBossState)typeof(Boss).GetField("currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(boss);
 
-    private static IEnumerable<GameObject> Active(string tag) => PoolerEnemy.Instance.poolDictionary[tag].Where(go => go.activeSelf);
 
     private static MovementSM Player() => GameObject.Find("Player").GetComponent<MovementSM>();
 

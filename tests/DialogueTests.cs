@@ -3,13 +3,6 @@ using Xunit;
 
 public class DialogueTests : Play
 {
-    private static void Space()
-    {
-        Input.SetKey(KeyCode.Space, true);
-        Engine.Frame();
-        Input.SetKey(KeyCode.Space, false);
-    }
-
     [Fact]
     public void DialogueTypesEachSentenceUnderItsSpeakerAndResumesTheGame()
     {
@@ -31,20 +24,20 @@ public class DialogueTests : Play
         Frames(0.1f);
         Assert.Equal("Hi.", box.dialogueText.text);
 
-        Space();
+        Press(KeyCode.Space);
         Assert.Equal("Familiar", box.nameText.text);
         Assert.Equal("FamiliarPortrait", box.portrait.sprite.name);
         Assert.Equal("W", box.dialogueText.text);
         Frames(0.1f);
         Assert.Equal("Who?", box.dialogueText.text);
-        Space();
+        Press(KeyCode.Space);
         Frames(0.1f);
         Assert.Equal("Wizard", box.nameText.text);
         Assert.Equal("Me.", box.dialogueText.text);
         Assert.True(box.animator.GetBool("IsOpen"));
         Assert.False(over);
 
-        Space();
+        Press(KeyCode.Space);
         Assert.False(box.animator.GetBool("IsOpen"));
         Assert.Equal(1, Time.timeScale);
         Assert.True(music.isPlaying);
@@ -60,7 +53,7 @@ public class DialogueTests : Play
         for (int i = 0; i < 3; i++) Engine.Frame();
         Assert.Equal("A lo", box.dialogueText.text);
 
-        Space();
+        Press(KeyCode.Space);
         Assert.Equal("N", box.dialogueText.text);
         Frames(0.5f);
         Assert.Equal("Next.", box.dialogueText.text);

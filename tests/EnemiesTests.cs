@@ -15,7 +15,6 @@ public class EnemiesTests : Play
 
     private static float PlayerHP() => GameObject.Find("Player").GetComponent<MovementSM>().healthBar.slider.value;
 
-    private static GameObject[] Active(string tag) => PoolerEnemy.Instance.poolDictionary[tag].Where(go => go.activeSelf).ToArray();
 
     [Fact]
     public void WarriorHurtsThePlayerAndDiesToShotsCountingTheRoomDown()

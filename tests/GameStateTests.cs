@@ -4,13 +4,6 @@ using Xunit;
 
 public class GameStateTests : Play
 {
-    private static void Press(KeyCode key)
-    {
-        Input.SetKey(key, true);
-        Engine.Frame();
-        Input.SetKey(key, false);
-    }
-
     private static GameObject Ui(string name) => Child(GameObject.Find("Canvas"), name);
 
     [Fact]

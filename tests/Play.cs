@@ -2,6 +2,7 @@
 // exceptions, which fail the test.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -41,6 +42,17 @@ public abstract class Play : IDisposable
     {
         for (float t = 0; t < seconds; t += 1f / 60f) Engine.Frame();
     }
+
+    /// <summary>A key pressed for one frame, then let go.</summary>
+    protected static void Press(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        Engine.Frame();
+        Input.SetKey(key, false);
+    }
+
+    /// <summary>The pooled objects of a PoolerEnemy tag that are out.</summary>
+    protected static GameObject[] Active(string tag) => PoolerEnemy.Instance.poolDictionary[tag].Where(go => go.activeSelf).ToArray();
 
     /// <summary>A child by name, active or not, as the inspector's references reach it.</summary>
     protected static GameObject Child(GameObject parent, string name)

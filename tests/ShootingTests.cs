@@ -79,13 +79,6 @@ public class ShootingTests : Play
         Assert.Equal(2, Equipment.activeWand);
     }
 
-    private static void Press(KeyCode key)
-    {
-        Input.SetKey(key, true);
-        Engine.Frame();
-        Input.SetKey(key, false);
-    }
-
     private static void Scroll(float y)
     {
         Input.mouseScrollDelta = new Vector2(0, y);

@@ -31,7 +31,6 @@ public class ElementsTests : Play
     {
         Enemy warrior = LoadWarrior();
         Random.InitState(1);
-        Object.FindObjectOfType<SpawnerBullet>().currentWand.equippedSpell.element = Scenes.Element<Fire, FireArea>();
         warrior.transform.position = new Vector3(6.8f, 0, 2.3f);
         Input.mousePosition = new Vector3(Screen.width * 0.7f, Screen.height * 0.6f, 0);
         Frames(0.5f);

@@ -47,23 +47,24 @@ public class InventoryTests : Play
     public void ShoeAndRuneAreUsedAndTakenOff()
     {
         MovementSM player = PickUpBoth();
-        Wand wand = GameObject.Find("WandSlots").GetComponent<WandManager>().wands[0];
+        Wand wand = GameObject.Find("WandSlots").GetComponent<WandManager>().wands[1];
         Assert.Equal(new Vector2(300, 0), Slot(Item.TypeItem.RuneSpeed).GetComponent<RectTransform>().anchoredPosition);
 
         Click(Slot(Item.TypeItem.ShoeWizard), PointerEventData.InputButton.Left);
+        Ui("WandButton2").GetComponent<WandID>().ID(); // runes go on the second wand
         Click(Slot(Item.TypeItem.RuneSpeed), PointerEventData.InputButton.Left);
         Assert.Equal(6, player.baseSpeed);
         Assert.Equal(1.5f, wand.speedRuneMultiplier);
         Assert.Equal(ItemAssets.Instance.shoeWizard, Ui("EquipSlot0").GetComponent<Image>().sprite);
-        Assert.Equal(ItemAssets.Instance.runeSpeed, Ui("RuneSlot1_0").GetComponent<Image>().sprite);
+        Assert.Equal(ItemAssets.Instance.runeSpeed, Ui("RuneSlot2_0").GetComponent<Image>().sprite);
         Assert.False(Ui("ItemSlots").transform.GetChild(0).gameObject.activeSelf);
 
         Ui("EquipSlot0").GetComponent<ButtonID>().ID();
-        Ui("RuneSlot1_0").GetComponent<RuneID>().ID();
+        Ui("RuneSlot2_0").GetComponent<RuneID>().ID();
         Assert.Equal(5, player.baseSpeed);
         Assert.Equal(1f, wand.speedRuneMultiplier, 5);
         Assert.Equal(ItemAssets.Instance.emptySlot, Ui("EquipSlot0").GetComponent<Image>().sprite);
-        Assert.Equal(ItemAssets.Instance.emptySlot, Ui("RuneSlot1_0").GetComponent<Image>().sprite);
+        Assert.Equal(ItemAssets.Instance.emptySlot, Ui("RuneSlot2_0").GetComponent<Image>().sprite);
         Assert.NotNull(Slot(Item.TypeItem.ShoeWizard));
         Assert.NotNull(Slot(Item.TypeItem.RuneSpeed));
         Assert.Equal(2, Ui("ItemSlots").transform.childCount);

@@ -83,12 +83,17 @@ public class RoomsTests : Play
     public void ThePortalSavesTheEquipmentAndTheNextLevelRestoresIt()
     {
         Load("Tower Level");
+        PrefabsItem.SpawnItem(new Vector3(-3, 0, 0), new Item { itemType = Item.TypeItem.RunePower, amount = 1 });
+        PrefabsItem.SpawnItem(new Vector3(-4.6f, 0, 0), new Item { itemType = Item.TypeItem.RuneStrength, amount = 1 });
         Walk(0, 1, () => Coins() == "20");
         Walk(0, -1, () => Player.position.z < 0.1f);
-        Walk(-1, 0, () => Player.position.x < -4.5f); // the shoe and the rune
-        foreach (Transform slot in Child(Child(GameObject.Find("Canvas"), "Inventory"), "ItemSlots").transform)
-            slot.GetComponent<GUIClickController>().OnPointerClick(new PointerEventData { button = PointerEventData.InputButton.Left });
-        Ui("WandButton2").GetComponent<WandID>().ID();
+        Walk(-1, 0, () => Player.position.x < -4.5f); // the shoe, then the power, speed and strength runes
+        Transform slots = Child(Child(GameObject.Find("Canvas"), "Inventory"), "ItemSlots").transform;
+        for (int wand = 0; wand <= 3; wand++) // the shoe, then a rune on each wand
+        {
+            if (wand > 0) Ui("WandButton" + wand).GetComponent<WandID>().ID();
+            slots.GetChild(0).GetComponent<GUIClickController>().OnPointerClick(new PointerEventData { button = PointerEventData.InputButton.Left });
+        }
 
         GameObject portal = Room(0).portal;
         portal.SetActive(true);
@@ -98,10 +103,12 @@ public class RoomsTests : Play
         Frames(0.2f);
 
         Assert.Equal(6, Player.GetComponent<MovementSM>().baseSpeed);
-        Assert.Equal(1.5f, Object.FindObjectOfType<WandManager>().wands[0].speedRuneMultiplier);
+        Wand[] wands = Object.FindObjectOfType<WandManager>().wands;
+        Assert.Equal((1.5f, 1.5f, 1.5f), (wands[0].powerRuneMultiplier, wands[1].speedRuneMultiplier, wands[2].damageRuneMultiplier));
         Assert.Equal(1, Equipment.activeWand);
         Assert.Equal(ItemAssets.Instance.shoeWizard, Ui("EquipSlot0").sprite);
-        Assert.Equal(ItemAssets.Instance.runeSpeed, Ui("RuneSlot1_0").sprite);
+        Assert.Equal(new[] { ItemAssets.Instance.runePower, ItemAssets.Instance.runeSpeed, ItemAssets.Instance.runeStrength },
+            new[] { Ui("RuneSlot1_0").sprite, Ui("RuneSlot2_0").sprite, Ui("RuneSlot3_0").sprite });
         Assert.Equal("20", Coins());
     }
 }

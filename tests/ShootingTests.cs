@@ -14,17 +14,18 @@ public class ShootingTests : Play
     }
 
     [Fact]
-    public void HeldClickKillsTheWarriorInTwoShots()
+    public void HeldClickWithTheSecondWandKillsTheWarriorInTwoShots()
     {
         Load("Tower Level");
         Random.InitState(1);
         Enemy warrior = GameObject.Find("Warrior").GetComponent<Enemy>();
         warrior.transform.position = new Vector3(6.8f, 0, 2.3f);
+        Press(KeyCode.Alpha2); // the water wand: no burning or stun to add to the hit
         Aim();
         Input.SetMouseButton(0, true);
 
         Frames(0.75f);
-        Assert.Equal(15f, warrior.healthBar.slider.value); // 30 less (5 base + 10 spell)
+        Assert.Equal(13f, warrior.healthBar.slider.value); // 30 less (7 base + 10 spell)
         Assert.True(warrior.spriteRenderer.material.IsKeywordEnabled("_EMISSION"));
         Assert.Equal("Hit", Child(GameObject.Find("Player"), "SFX").GetComponentInChildren<AudioSource>().clip.name);
         Frames(0.5f);
@@ -52,31 +53,35 @@ public class ShootingTests : Play
     private static int Flying() => Pooler.Instance.poolDictionary["Bullet"].Count(b => b.activeSelf);
 
     [Fact]
-    public void KeysAndWheelChooseWandsSkippingEmptySlots()
+    public void KeysAndWheelChooseWandsAndEachShotLeavesItsElementsArea()
     {
         Load("Tower Level");
         WandManager manager = Object.FindObjectOfType<WandManager>();
         SpawnerBullet spawner = Object.FindObjectOfType<SpawnerBullet>();
-        Wand first = manager.wands[0], third = ScriptableObject.CreateInstance<Wand>();
-        Assert.Equal(0.25f, first.precision);
-        manager.wands[2] = third;
+        Assert.Equal(0.25f, manager.wands[2].precision);
+        string[] areas = { "FireArea(Clone)", "WaterArea(Clone)", "ElectricityArea(Clone)" };
+        for (int i = 0; i < 3; i++)
+        {
+            Press(KeyCode.Alpha1 + i);
+            Assert.Same(manager.wands[i], spawner.currentWand);
+            Assert.Equal(1f, GameObject.Find("WandSlot" + (i + 1)).GetComponent<Image>().color.r);
+            Assert.Equal(0.5f, GameObject.Find("WandSlot" + ((i + 1) % 3 + 1)).GetComponent<Image>().color.r);
 
-        Press(KeyCode.Alpha3);
-        Assert.Same(third, spawner.currentWand);
-        Assert.Equal(1f, GameObject.Find("WandSlot3").GetComponent<Image>().color.r);
-        Assert.Equal(0.5f, GameObject.Find("WandSlot1").GetComponent<Image>().color.r);
-        Press(KeyCode.Alpha2); // empty: keeps the third
-        Assert.Same(third, spawner.currentWand);
+            Input.mousePosition = new Vector3(Screen.width * (0.3f + 0.2f * i), Screen.height * 0.6f, 0); // apart: fire and water put each other out
+            Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit floor, 1000, 1 << Scenes.FloorLayer);
+            Frames(1); // reloaded
+            Input.SetMouseButton(0, true);
+            Engine.Frame();
+            Input.SetMouseButton(0, false);
+            GameObject area = null;
+            for (int frame = 0; frame < 60 && area == null; frame++, Engine.Frame()) area = GameObject.Find(areas[i]);
+            Assert.InRange((area.transform.position - floor.point).magnitude, 0, 1.1f); // precision 0.25 strays up to 0.75 a side
+        }
+
         Scroll(-1); // 2 wraps to 0
-        Assert.Same(first, spawner.currentWand);
+        Assert.Same(manager.wands[0], spawner.currentWand);
         Scroll(1); // 0 wraps to 2
-        Assert.Same(third, spawner.currentWand);
-        Scroll(1); // 1 is empty, skipped to 0
-        Assert.Same(first, spawner.currentWand);
-        Assert.Equal(1f, GameObject.Find("WandSlot1").GetComponent<Image>().color.r);
-
-        Child(Child(GameObject.Find("Canvas"), "Inventory"), "WandButton2").GetComponent<WandID>().ID();
-        Assert.Equal(2, Equipment.activeWand);
+        Assert.Same(manager.wands[2], spawner.currentWand);
     }
 
     private static void Scroll(float y)

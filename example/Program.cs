@@ -41,18 +41,19 @@ public static class Program
         Input.SetAxis("Horizontal", 1);
         if (!Play(1)) return;
         Input.SetAxis("Horizontal", 0);
-        if (!Play(0.2f)) return;
+        if (!Play(2)) return; // the camera settles over the player
         Say("player now at " + player.position);
 
-        Input.mousePosition = new Vector3(Screen.width * 0.7f, Screen.height * 0.6f, 0);
-        Say("holding the left button over the floor");
+        GameObject chest = GameObject.Find("Chest");
+        Input.mousePosition = new Vector3(Screen.width * 0.626f, Screen.height * 0.285f, 0); // over the chest's floor point
+        Say("holding the left button over the floor by the chest at " + chest.transform.position);
         Input.SetMouseButton(0, true);
         if (!Play(0.3f)) return;
         Input.SetMouseButton(0, false);
         GameObject hit = null;
         for (int frame = 0; frame < 300 && hit == null && Play(1f / 60f); frame++) hit = GameObject.Find("HitParticle(Clone)");
         Say(hit != null ? "a shot landed at " + hit.transform.position : "no shot landed");
-        Say("the warrior's health bar shows " + GameObject.Find("Warrior").GetComponent<Enemy>().healthBar.slider.value);
+        Say(chest.activeSelf ? "the chest stands" : "the shot broke the chest");
         if (!Play(1)) return;
         Say("done");
     }

@@ -6,10 +6,10 @@ using Xunit;
 
 public class ElementsTests : Play
 {
-    private static Enemy LoadWarrior()
+    private static Enemy LoadWarrior(float x = 10.4f, float z = 1.6f)
     {
         Load("Tower Level");
-        return GameObject.Find("Warrior").GetComponent<Enemy>();
+        return Standing(x, z);
     }
 
     private static string Effects(Character c) => string.Join(",", c.GetStatusEffects().Select(e => e.name));
@@ -29,9 +29,8 @@ public class ElementsTests : Play
     [Fact]
     public void FireBulletBurnsTheWarriorAndLeavesAnAreaThatGoes()
     {
-        Enemy warrior = LoadWarrior();
+        Enemy warrior = LoadWarrior(6.8f, 2.3f);
         Random.InitState(1);
-        warrior.transform.position = new Vector3(6.8f, 0, 2.3f);
         Input.mousePosition = new Vector3(Screen.width * 0.7f, Screen.height * 0.6f, 0);
         Frames(0.5f);
         Input.SetMouseButton(0, true);

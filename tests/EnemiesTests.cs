@@ -4,15 +4,6 @@ using Xunit;
 
 public class EnemiesTests : Play
 {
-    /// <summary>Spawns an enemy from its pool and Inits it, as the spawners do.</summary>
-    private static T Spawn<T>(string tag, float x, float z) where T : Enemy
-    {
-        T enemy = PoolerEnemy.Instance.SpawnFromPool(tag, new Vector3(x, 0, z), Quaternion.identity).GetComponent<T>();
-        enemy.Init();
-        Engine.Frame();
-        return enemy;
-    }
-
     private static float PlayerHP() => GameObject.Find("Player").GetComponent<MovementSM>().healthBar.slider.value;
 
 

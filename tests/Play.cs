@@ -51,6 +51,23 @@ public abstract class Play : IDisposable
         Input.SetKey(key, false);
     }
 
+    /// <summary>Spawns an enemy from its pool and Inits it, as the spawners do.</summary>
+    protected static T Spawn<T>(string tag, float x, float z) where T : Enemy
+    {
+        T enemy = PoolerEnemy.Instance.SpawnFromPool(tag, new Vector3(x, 0, z), Quaternion.identity).GetComponent<T>();
+        enemy.Init();
+        Engine.Frame();
+        return enemy;
+    }
+
+    /// <summary>A warrior of the level's pool, spawned as a room does and held still, to shoot at.</summary>
+    protected static Enemy Standing(float x, float z)
+    {
+        Enemy warrior = Spawn<WarriorEnemy>("Nymph", x, z);
+        warrior.baseSpeed = 0;
+        return warrior;
+    }
+
     /// <summary>The pooled objects of a PoolerEnemy tag that are out.</summary>
     protected static GameObject[] Active(string tag) => PoolerEnemy.Instance.poolDictionary[tag].Where(go => go.activeSelf).ToArray();
 

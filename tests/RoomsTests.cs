@@ -36,6 +36,7 @@ public class RoomsTests : Play
     {
         Random.InitState(1);
         Load("Tower Level");
+        Assert.Null(Object.FindObjectOfType<Enemy>()); // none stands outside the rooms
         foreach (int i in new[] { 1, 0, 3 }) // straight south from the start: the north, middle and south rooms
         {
             Assert.Null(Object.FindObjectOfType<NextWorldPortal>());

@@ -18,8 +18,7 @@ public class ShootingTests : Play
     {
         Load("Tower Level");
         Random.InitState(1);
-        Enemy warrior = GameObject.Find("Warrior").GetComponent<Enemy>();
-        warrior.transform.position = new Vector3(6.8f, 0, 2.3f);
+        Enemy warrior = Standing(6.8f, 2.3f);
         Press(KeyCode.Alpha2); // the water wand: no burning or stun to add to the hit
         Aim();
         Input.SetMouseButton(0, true);

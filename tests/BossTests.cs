@@ -117,6 +117,26 @@ public class BossTests : Play
     }
 
     [Fact]
+    public void LineOfShotsLandsOnItsMarksAndSplashes()
+    {
+        Load("Boss Level");
+        Talk();
+        Player().transform.position = new Vector3(-20, 0, 20); // out of the shots' way
+        Wizard wizard = Object.FindObjectOfType<Wizard>();
+        new MultipleBulletPreciseSequence("Boss_Bullet", wizard.spells[0], wizard.transform.position, new Vector3(0.5f, 0, -3), new Vector3(1, 0, 0), 0.1f, 10, wizard).Attack();
+        HashSet<GameObject> shots = new HashSet<GameObject>();
+        for (float t = 0; t < 3; t += 1 / 60f)
+        {
+            Engine.Frame();
+            shots.UnionWith(Active("Boss_Bullet"));
+        }
+        Assert.Equal(20, shots.Count);
+        Assert.Empty(Active("Boss_Bullet"));
+        Assert.All(shots, shot => Assert.InRange((shot.transform.position - new Vector3(System.MathF.Round(shot.transform.position.x - 0.5f) + 0.5f, 0.5f, -3)).magnitude, 0, 0.3f));
+        Assert.NotNull(GameObject.Find("FireArea(Clone)")); // the spell's element where they land
+    }
+
+    [Fact]
     public void FanFliesAlongItsAnglesAndBurnsThePlayer()
     {
         Load("Boss Level");

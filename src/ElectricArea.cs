@@ -14,7 +14,7 @@ public class ElectricArea : ElementalArea
             if(otherE.statusEffect.name == "Wet")
             {
                 Debug.Log("Bzzzzt");
-                Instantiate(this).transform.position = other.transform.position;
+                Instantiate(this, other.transform.position, transform.rotation).statusEffect = statusEffect;
                 Destroy(otherE.gameObject);
             }
         }

@@ -102,9 +102,9 @@ public class ElementsTests : Play
     }
 
     [Fact]
-    public void FireAndWaterMakeSmokeAndElectricitySpreadsOverWater()
+    public void FireAndWaterMakeSmokeAndElectricitySpreadsOverWaterAndStuns()
     {
-        Enemy warrior = LoadWarrior(); // stands in the electric area at (10.4, 0, 1.6)
+        Enemy warrior = LoadWarrior(20, 20);
         Element water = Scenes.Element<Water, ElementalArea>();
         Area(Scenes.Element<Fire, FireArea>(), 0, 6);
         Area(water, 1, 6);
@@ -118,6 +118,8 @@ public class ElementsTests : Play
         Frames(0.1f);
         Assert.True(puddle == null);
         Assert.Equal(12f, GameObject.Find("ElectricityArea(Clone)(Clone)").transform.position.x, 3);
+        warrior.transform.position = new Vector3(12.8f, 0, 1.6f); // in the copy, out of the electric area at 10.4
+        Frames(0.1f);
         Assert.Equal("Stunned", Effects(warrior));
         Assert.Equal(0f, warrior.speedModifier);
         Frames(1);

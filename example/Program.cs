@@ -41,11 +41,11 @@ public static class Program
         Input.SetAxis("Horizontal", 1);
         if (!Play(1)) return;
         Input.SetAxis("Horizontal", 0);
+        Input.mousePosition = new Vector3(Screen.width * 0.626f, Screen.height * 0.285f, 0); // over the chest's floor point
         if (!Play(2)) return; // the camera settles over the player
         Say("player now at " + player.position);
 
         GameObject chest = GameObject.Find("Chest");
-        Input.mousePosition = new Vector3(Screen.width * 0.626f, Screen.height * 0.285f, 0); // over the chest's floor point
         Say("holding the left button over the floor by the chest at " + chest.transform.position);
         Input.SetMouseButton(0, true);
         if (!Play(0.3f)) return;

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 //disable in hierarchy, ProgressionEventSystem will invoke first
 public class NextWorldPortal : MonoBehaviour
 {
-    [SerializeReference] private string _nextSceneName;
+    [SerializeField] private string _nextSceneName;
     private SaveEquipment saveEquipment;
 
     void Start()

@@ -281,6 +281,7 @@ namespace UnityEngine
             obj.destroyed = true;
             if (obj is MonoBehaviour mb)
             {
+                if (mb.awoken) Send(mb, "OnDestroy");
                 behaviours.Remove(mb);
                 coroutines.RemoveAll(co => co.owner == mb);
             }
@@ -335,7 +336,7 @@ namespace UnityEngine
 
         private static bool IsSerialized(FieldInfo f) =>
             !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute)) &&
-            (f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.IsDefined(typeof(SerializeReference)));
+            (f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
         private static bool IsSerializableClass(Type t) =>
             t.IsClass && !typeof(Object).IsAssignableFrom(t) && t != typeof(string) && t.IsDefined(typeof(SerializableAttribute), false)

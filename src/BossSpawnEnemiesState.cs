@@ -51,6 +51,12 @@ public class BossSpawnEnemiesState : BaseBossState
         }
     }
 
+    public override void Exit()
+    {
+        ProgressionEventSystem.Instance.onBeatRoom -= goBackToAttacking;
+        base.Exit();
+    }
+
     private void goBackToAttacking()
     {
         stateMachine.ChangeState(stateMachine.phases[stateMachine.currentPhase]);

@@ -18,6 +18,11 @@ public class MoveOnPhaseChange : MonoBehaviour
         Boss.onSwitchPhase += StartSinkingSequence;
     }
 
+    private void OnDestroy()
+    {
+        Boss.onSwitchPhase -= StartSinkingSequence;
+    }
+
     private void StartSinkingSequence(int phase)
     {
         if (_phaseRequired == -1 || _phaseRequired == phase)

@@ -17,6 +17,11 @@ public class ShakeAndSinkPlatforms : MonoBehaviour
         Boss.onSwitchPhase += StartSinkingSequence;
     }
 
+    private void OnDestroy()
+    {
+        Boss.onSwitchPhase -= StartSinkingSequence;
+    }
+
     private void StartSinkingSequence(int phase) 
     {
         if (_phaseRequired == -1 || _phaseRequired == phase)

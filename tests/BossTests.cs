@@ -36,6 +36,9 @@ public class BossTests : Play
     public void ShotsTakeTheWizardThroughBothPhasesToItsDeath()
     {
         Load("Boss Level");
+        int listeners = Boss.onSwitchPhase.GetInvocationList().Length;
+        Load("Boss Level"); // a restart: the first load's platforms no longer listen
+        Assert.Equal(listeners, Boss.onSwitchPhase.GetInvocationList().Length);
         Talk();
         Random.InitState(4);
         MovementSM player = Player();
@@ -89,12 +92,14 @@ public class BossTests : Play
         wizard.anim.SetBool("IsAttacking", true);
         wizard.ChangeState(wizard.bulletRainState);
         HashSet<GameObject> shots = new HashSet<GameObject>();
-        float t = 0;
+        float t = 0, peak = 0;
         for (; t < 10 && State(wizard) == wizard.bulletRainState; t += 1 / 60f)
         {
             Engine.Frame();
             shots.UnionWith(Active("Boss_High_Bullet"));
+            foreach (GameObject shot in Active("Boss_High_Bullet")) peak = Mathf.Max(peak, shot.transform.position.y);
         }
+        Assert.InRange(peak, 6.5f, 6.8f); // 5 over the base height of 1.8, half way to the player
         Assert.Equal(15, shots.Count);
         Assert.InRange(t, 3.75f, 4.05f); // one every 0.25 s, counted in whole frames
         Assert.Same(wizard.phases[1], State(wizard));
@@ -114,6 +119,9 @@ public class BossTests : Play
         Assert.Same(wizard.spawnEnemiesState, State(wizard));
         summoned[1].TakeDamage(30);
         Assert.Same(wizard.phases[1], State(wizard));
+        wizard.ChangeState(wizard.bulletRainState);
+        Standing(0, -3).TakeDamage(100); // a later room beat
+        Assert.Same(wizard.bulletRainState, State(wizard));
     }
 
     [Fact]

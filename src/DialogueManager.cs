@@ -24,7 +24,7 @@ public class DialogueManager : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space) && animator.GetBool("IsOpen"))
         {
             DisplayNextSentence();
         }

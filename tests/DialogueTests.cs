@@ -11,6 +11,8 @@ public class DialogueTests : Play
         DialogueManager box = Object.FindObjectOfType<DialogueManager>();
         bool over = false;
         ProgressionEventSystem.Instance.onDialogueOver += () => over = true;
+        Press(KeyCode.Space); // with no dialogue open
+        Assert.False(over);
 
         Scenes.DialogueTrigger("Talk", "1Hi.", "2Who?", "1Me.").TriggerDialogue();
         Assert.False(music.isPlaying);

@@ -92,7 +92,7 @@ public class Equipment : MonoBehaviour
             }
             if (itemInInventory != null && itemInInventory.amount <= 0)
             {
-                itemList.Remove(item);
+                itemList.Remove(itemInInventory);
             }
         }
         else

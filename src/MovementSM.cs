@@ -236,7 +236,7 @@ public class MovementSM : StateMachine
         speedModifier = Mathf.Lerp(speedModifier, 1, 0.5f);
         ProcessAbilities();
 
-        if (!VideoClip.isPlaying && video != null && VideoClip != null & isPlayed)
+        if (video != null && VideoClip != null && !VideoClip.isPlaying & isPlayed)
         {
             video.gameObject.SetActive(false);
             VideoClip.gameObject.SetActive(false);
@@ -247,7 +247,7 @@ public class MovementSM : StateMachine
 
             Time.timeScale = 1;
         }
-        if (VideoClip.isPlaying && video != null && VideoClip != null && isPlayed == false)
+        if (video != null && VideoClip != null && VideoClip.isPlaying && isPlayed == false)
         {
             isPlayed = true;
             coins.SetActive(false);
@@ -409,9 +409,10 @@ public class MovementSM : StateMachine
                 break;
             case Item.TypeItem.CharmWizard:
             case Item.TypeItem.CharmArchmage:
-                break;
             case Item.TypeItem.BookWizard:
             case Item.TypeItem.BookArchmage:
+            case Item.TypeItem.RingWizard:
+            case Item.TypeItem.RingArchmage:
                 healModifier -= item.GetModifier();
                 break;
             default:
@@ -442,6 +443,10 @@ public class MovementSM : StateMachine
             case Item.TypeItem.RuneStrength:
             case Item.TypeItem.RuneStrength2:
                 wandManager.DamageRuneMultiplier(idWand, 1 / rune.GetModifier());
+                break;
+            case Item.TypeItem.RuneHealth:
+            case Item.TypeItem.RuneHealth2:
+                healModifier -= rune.GetModifier();
                 break;
             default:
                 break;

@@ -51,20 +51,22 @@ public class RuneSlot : MonoBehaviour
     }
     
     public void UnEquip(int idWand, int id) {
+        int activateWand = Equipment.activeWand;
         try
         {
             var list = equipment.RemoveRuneEquip(idWand, id);
-            int activateWand = Equipment.activeWand;
 
             Equipment.activeWand = idWand;
             RefreshEquipRune(list[1]);
             equipment.AddItem(list[0]);
-
-            Equipment.activeWand = activateWand;
         }
         catch (Exception e)
         {
             Debug.Log("Bad type rune or item / " + e);
+        }
+        finally
+        {
+            Equipment.activeWand = activateWand;
         }
     }
 

@@ -71,6 +71,25 @@ public class InventoryTests : Play
     }
 
     [Fact]
+    public void RingAndHealthRuneHealOnlyWhileWorn()
+    {
+        Load("Tower Level");
+        PrefabsItem.SpawnItem(new Vector3(-2, 0, 0), new Item { itemType = Item.TypeItem.RingWizard, amount = 1 });
+        PrefabsItem.SpawnItem(new Vector3(-3, 0, 0), new Item { itemType = Item.TypeItem.RuneHealth, amount = 1 });
+        Walk(-1, 0, 1);
+        Tab();
+        Click(Slot(Item.TypeItem.RingWizard), PointerEventData.InputButton.Left);
+        Click(Slot(Item.TypeItem.RuneHealth), PointerEventData.InputButton.Left);
+        Ui("EquipSlot0").GetComponent<ButtonID>().ID();
+        Ui("RuneSlot1_0").GetComponent<RuneID>().ID();
+        Tab();
+        MovementSM player = GameObject.Find("Player").GetComponent<MovementSM>();
+        player.TakeDamage(50);
+        Standing(0, 5).TakeDamage(100);
+        Assert.Equal(60, player.healthBar.slider.value, 3); // the base heal alone
+    }
+
+    [Fact]
     public void TakingOffAnEmptySlotChangesNothing()
     {
         MovementSM player = PickUpBoth();

@@ -29,31 +29,28 @@ public class SlimeAttackState : BaseEnemyState
 
         Ray ray = new Ray(transform.position + new Vector3(0, 1.5f, 0), stateMachine.playerTransform.position - transform.position);
 
-        if(Physics.Raycast(ray, out RaycastHit hit, stateMachine.visionRange, stateMachine.playerRaycastLayerMask))
+        if(Physics.Raycast(ray, out RaycastHit hit, stateMachine.visionRange, stateMachine.playerRaycastLayerMask) && hit.collider.gameObject.name == "Player")
         {
-            if (hit.collider.gameObject.name == "Player")
+            Debug.DrawLine(ray.origin, hit.point, Color.green);
+            LOSLossTimer = 2f;
+            if(Vector3.Distance(transform.position, stateMachine.playerTransform.position) > 5f)
             {
-                Debug.DrawLine(ray.origin, hit.point, Color.green);
-                LOSLossTimer = 2f;
-                if(Vector3.Distance(transform.position, stateMachine.playerTransform.position) > 5f)
-                {
-                    slime.JumpTo(transform.position + (Vector3.Normalize(new Vector3(hit.point.x, transform.position.y, hit.point.z) - transform.position) * 5));
-                }
-                else
-                {
-                    slime.JumpTo(stateMachine.playerTransform.position);
-                }
+                slime.JumpTo(transform.position + (Vector3.Normalize(new Vector3(hit.point.x, transform.position.y, hit.point.z) - transform.position) * 5));
             }
             else
             {
-                stateMachine.rb.velocity = new Vector3(0, 0, 0);
-                if(LOSLossTimer <= 0)
-                {
-                    stateMachine.ChangeState(stateMachine.patrolState);
-                }
-                Debug.DrawLine(ray.origin, hit.point, Color.red);
-                LOSLossTimer -= Time.deltaTime;
+                slime.JumpTo(stateMachine.playerTransform.position);
             }
+        }
+        else
+        {
+            stateMachine.rb.velocity = new Vector3(0, 0, 0);
+            if(LOSLossTimer <= 0)
+            {
+                stateMachine.ChangeState(stateMachine.patrolState);
+            }
+            Debug.DrawLine(ray.origin, hit.point, Color.red);
+            LOSLossTimer -= Time.deltaTime;
         }
 
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -86,6 +87,9 @@ public class EnemiesTests : Play
         slime.FinishJumping();
         Assert.Equal(3f, slime.transform.position.x, 0.15f);
         Assert.Equal(slime.transform.position.x, GameObject.Find("WaterArea(Clone)").transform.position.x, 3);
+        GameObject.Find("Player").transform.position = new Vector3(3, 0, 30); // out of its sight
+        Frames(2.1f);
+        Assert.Same(slime.patrolState, typeof(Enemy).GetField("currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(slime));
     }
 
     [Fact]

@@ -78,7 +78,7 @@ public class ProgressionEventSystem : MonoBehaviour
     {
         Debug.Log("Enemies left: " + enemiesLeft);
         //invoke event for beating 1 enemy
-        onBeatEnemy();
+        onBeatEnemy?.Invoke();
         //try invoke event for beating all
         if (enemiesLeft <= 0)
         {

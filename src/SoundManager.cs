@@ -10,7 +10,7 @@ public class SFXSource : MonoBehaviour
         source.PlayOneShot(clip);
         source.pitch = pitch;
         source.volume = volume;
-        Invoke("DestroySelf", lenght);
+        Invoke("DestroySelf", lenght / pitch);
     }
 
     private void DestroySelf()

@@ -21,7 +21,7 @@ public class SoundTests : Play
         Assert.True(source.isPlaying);
         Assert.Equal(0.25f, source.volume);
         Assert.Equal(GameObject.Find("Wand").transform.position, source.transform.position);
-        Frames(0.35f);
+        Frames(0.4f / source.pitch - 0.05f); // the 0.4 s clip, slowed or sped up by its pitch
         Assert.True(source != null);
         Frames(0.1f);
         Assert.True(source == null);

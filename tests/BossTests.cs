@@ -96,8 +96,9 @@ public class BossTests : Play
         for (; t < 10 && State(wizard) == wizard.bulletRainState; t += 1 / 60f)
         {
             Engine.Frame();
-            shots.UnionWith(Active("Boss_High_Bullet"));
-            foreach (GameObject shot in Active("Boss_High_Bullet")) peak = Mathf.Max(peak, shot.transform.position.y);
+            GameObject[] flying = Active("Boss_High_Bullet");
+            shots.UnionWith(flying);
+            foreach (GameObject shot in flying) peak = Mathf.Max(peak, shot.transform.position.y);
         }
         Assert.InRange(peak, 6.5f, 6.8f); // 5 over the base height of 1.8, half way to the player
         Assert.Equal(15, shots.Count);

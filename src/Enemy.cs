@@ -70,7 +70,7 @@ public class Enemy : Character
     {
         ProgressionEventSystem.Instance.enemiesLeft++;
         _hp = baseHP;
-        statusEffects.Clear(); ;
+        statusEffects.Clear();
         healthBar.gameObject.SetActive(false);
     }
 

@@ -93,7 +93,7 @@ public class HighBossBullet : MonoBehaviour
 
         // The second term is a parabola that adds 5 units at progress 0.5 and nothing at 0 or 1.
         // It sits on a base height between 1.8 and destination.y - 1.8.
-        float yOffset = Mathf.Lerp(1.8f, destination.y - 1.8f, Mathf.Pow(progress * (-1) + 1, 5)) + (Mathf.Pow((progress - 0.5f) * 2, 2) * (-1) + 1) * 5f; ;
+        float yOffset = Mathf.Lerp(1.8f, destination.y - 1.8f, Mathf.Pow(progress * (-1) + 1, 5)) + (Mathf.Pow((progress - 0.5f) * 2, 2) * (-1) + 1) * 5f;
         rb.transform.position = new Vector3(rb.transform.position.x, yOffset, rb.transform.position.z);
 
     }

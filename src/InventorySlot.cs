@@ -37,7 +37,7 @@ public class InventorySlot : MonoBehaviour
             int i = 0;
             foreach (Item item1 in equipment.GetItemEquip())
             {
-                if ((object)item1 == item)
+                if (item1 == item)
                 {
                     listSlot[i].sprite = item1.GetSprite();
                 }

@@ -54,12 +54,12 @@ public class MovementSM : StateMachine
     private void Awake()
     {
         saveEquipment = SaveEquipment.Instance;
-        ProgressionEventSystem.Instance.onBeatEnemy += new System.Action(Heal);
+        ProgressionEventSystem.Instance.onBeatEnemy += Heal;
 
         idleState = new Idle(this);
         movingState = new Moving(this);
 
-        equipment = new Equipment(new System.Action<Item>(UseItem), new System.Action<Item>(AbilityItem), new System.Action<Item>(unEquipItem), new System.Action<Item, int>(unEquipRune));
+        equipment = new Equipment(UseItem, AbilityItem, unEquipItem, unEquipRune);
 
         uiEquipment.SetEquipment(equipment);
         inventorySlot.SetEquipment(equipment);

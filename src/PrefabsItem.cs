@@ -55,8 +55,7 @@ public class PrefabsItem : MonoBehaviour {
 
         if (isCarpet)
         {
-            int sell = item.GetPriceToSell();
-            cash.AddCoinsWithSelling(sell);
+            cash.AddCoinsWithSelling(item.GetPriceToSell());
             return null;
         }
         

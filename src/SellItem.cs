@@ -20,8 +20,6 @@ public class SellItem : MonoBehaviour
 
         if(other.tag == "Item")
         {
-            PrefabsItem prefabsitem = other.GetComponent<PrefabsItem>();
-           
             Destroy(other.gameObject);
         }
     }

@@ -34,8 +34,7 @@ public class SpawnerBullet : MonoBehaviour
                     float x = Random.Range(-(1 - currentAccuracy), 1 - currentAccuracy);
                     float z = Random.Range(-(1 - currentAccuracy), 1 - currentAccuracy);
 
-                    Vector3 temp = new Vector3(x, 0, z);
-                    bullet.destination = hit.point + new Vector3(0, 1, 0) + temp;
+                    bullet.destination = hit.point + new Vector3(0, 1, 0) + new Vector3(x, 0, z);
                     bullet.damage = (currentWand.baseDamage * currentWand.damageRuneMultiplier + currentWand.equippedSpell.damage) * damageMultiplier;
                     bullet.speed = currentWand.equippedSpell.speed * currentWand.speedRuneMultiplier;
                     bullet.CalcDistance();

@@ -4,55 +4,55 @@ using UnityEngine.EventSystems;
 
 public class ControlerMouse : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
-    private ItemSlot item;
-    private ButtonID itemB;
-    private RuneID itemR;
+    private ItemSlot itemSlot;
+    private ButtonID buttonID;
+    private RuneID runeID;
 
     void Start()
     {
-        if (item = gameObject.GetComponent<ItemSlot>())
+        if (itemSlot = gameObject.GetComponent<ItemSlot>())
         {
-            itemB = null;
-            itemR = null;
+            buttonID = null;
+            runeID = null;
             return;
         }
 
-        if (itemB = gameObject.GetComponent<ButtonID>())
+        if (buttonID = gameObject.GetComponent<ButtonID>())
         {
-            item = null;
-            itemR = null;
+            itemSlot = null;
+            runeID = null;
             return;
         }
 
-        if (itemR = gameObject.GetComponent<RuneID>())
+        if (runeID = gameObject.GetComponent<RuneID>())
         {
-            item = null;
-            itemB = null;
+            itemSlot = null;
+            buttonID = null;
             return;
         }
 
-        itemR = null;
-        itemB = null;
-        item = null;
+        runeID = null;
+        buttonID = null;
+        itemSlot = null;
     }
 
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        if (item != null && item.currentItem.itemType != Item.TypeItem.EmptySlot)
+        if (itemSlot != null && itemSlot.currentItem.itemType != Item.TypeItem.EmptySlot)
         {
-            StatsItem.ShowToolTipStatic(item.currentItem.GetDescription());
+            StatsItem.ShowToolTipStatic(itemSlot.currentItem.GetDescription());
             return;
         }
 
-        if (itemB != null && itemB.inventorySlot.GetEquipment().GetItemEquip(itemB.GetID()).itemType != Item.TypeItem.EmptySlot)
+        if (buttonID != null && buttonID.inventorySlot.GetEquipment().GetItemEquip(buttonID.GetID()).itemType != Item.TypeItem.EmptySlot)
         {
-            StatsItem.ShowToolTipStatic(itemB.inventorySlot.GetEquipment().GetItemEquip(itemB.GetID()).GetDescription());
+            StatsItem.ShowToolTipStatic(buttonID.inventorySlot.GetEquipment().GetItemEquip(buttonID.GetID()).GetDescription());
             return;
         }
-        if (itemR != null && itemR.runeSlot.GetEquipment().GetRuneEquip(itemR.GetID(),itemR.GetIDWand()).itemType != Item.TypeItem.EmptySlot)
+        if (runeID != null && runeID.runeSlot.GetEquipment().GetRuneEquip(runeID.GetID(),runeID.GetIDWand()).itemType != Item.TypeItem.EmptySlot)
         {
-            StatsItem.ShowToolTipStatic(itemR.runeSlot.GetEquipment().GetRuneEquip(itemR.GetID(), itemR.GetIDWand()).GetDescription());
+            StatsItem.ShowToolTipStatic(runeID.runeSlot.GetEquipment().GetRuneEquip(runeID.GetID(), runeID.GetIDWand()).GetDescription());
         }
     }
     

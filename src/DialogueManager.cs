@@ -13,7 +13,7 @@ public class DialogueManager : MonoBehaviour
 
     private Queue<string> sentences;
     private Dialogue dialog;
-    private char isSecond;
+    private char speaker;
 
     private AudioSource audioSource;
     void Awake()
@@ -58,14 +58,14 @@ public class DialogueManager : MonoBehaviour
         }
 
         string sentence = sentences.Dequeue();
-        isSecond = sentence[0];
+        speaker = sentence[0];
 
-        if (isSecond == '1')
+        if (speaker == '1')
         {
             nameText.text = dialog.nameFirst;
             portrait.sprite = dialog.portraitFirst;
         }
-        else if (isSecond == '2')
+        else if (speaker == '2')
         {
             nameText.text = dialog.nameSecond;
             portrait.sprite = dialog.portraitSecond;
@@ -82,7 +82,7 @@ public class DialogueManager : MonoBehaviour
 
         bool isFirstLetter = true;
 
-        foreach (char save in sentencesChars)
+        foreach (char letter in sentencesChars)
         {
             if (isFirstLetter == true)
             {
@@ -90,7 +90,7 @@ public class DialogueManager : MonoBehaviour
             }
             else
             {
-                dialogueText.text += save;
+                dialogueText.text += letter;
                 yield return null;
             }   
         }

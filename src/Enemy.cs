@@ -107,8 +107,8 @@ public class Enemy : Character
         ProgressionEventSystem.Instance.enemiesLeft--;
         if (Random.Range(0f, 1f) < itemSpawnChance)
         {
-            int temp = Random.Range(5, 10);
-            PrefabsItem.SpawnItem(transform.position, new Item(){ itemType = (Item.TypeItem)temp, amount = 1});
+            int type = Random.Range(5, 10);
+            PrefabsItem.SpawnItem(transform.position, new Item(){ itemType = (Item.TypeItem)type, amount = 1});
         }
         ProgressionEventSystem.Instance.TryBeatRoom();
         base.OnDeath();

@@ -35,11 +35,11 @@ public class InventorySlot : MonoBehaviour
         public void RefreshEquipItem(Item item)
         {
             int i = 0;
-            foreach (Item item1 in equipment.GetItemEquip())
+            foreach (Item equippedItem in equipment.GetItemEquip())
             {
-                if (item1 == item)
+                if (equippedItem == item)
                 {
-                    listSlot[i].sprite = item1.GetSprite();
+                    listSlot[i].sprite = equippedItem.GetSprite();
                 }
 
                 i++;

@@ -36,7 +36,7 @@ public class Moving : BaseState
     {
         base.UpdatePhysics();
 
-        Vector3 temp = _SM.rb.velocity;
+        Vector3 velocity = _SM.rb.velocity;
 
         Vector3 direction = new Vector3(_horizontalInput, 0f, _verticalInput);
         direction.Normalize();
@@ -48,9 +48,9 @@ public class Moving : BaseState
             _SM.anim.SetFloat("Degree", Vector2.SignedAngle(new Vector2(direction.x, direction.z), new Vector2(0, 1)));
         }
 
-        temp.x = direction.x;
-        temp.z = direction.z;
+        velocity.x = direction.x;
+        velocity.z = direction.z;
 
-        _SM.rb.velocity = temp;
+        _SM.rb.velocity = velocity;
     }
 }

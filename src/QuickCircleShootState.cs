@@ -52,12 +52,12 @@ public class QuickCircleShootState : BaseEnemyState
             stateMachine.rb.velocity = new Vector3(0, 0, 0);
         }
 
-        float jakX = -((transform.position.x - stateMachine.playerTransform.position.x) / distance);
-        float jakZ = (transform.position.z - stateMachine.playerTransform.position.z) / distance;
+        float strafeZ = -((transform.position.x - stateMachine.playerTransform.position.x) / distance);
+        float strafeX = (transform.position.z - stateMachine.playerTransform.position.z) / distance;
 
         float noise = (Mathf.PerlinNoise(Time.time * 0.5f, _randomOffset) + Mathf.PerlinNoise(Time.time * 1f, _randomOffset+5) / 2) * 2 -  1.5f;
 
-        stateMachine.rb.velocity += new Vector3(jakZ, 0, jakX) * stateMachine.baseSpeed * stateMachine.speedModifier * noise * 3;
+        stateMachine.rb.velocity += new Vector3(strafeX, 0, strafeZ) * stateMachine.baseSpeed * stateMachine.speedModifier * noise * 3;
 
         Ray ray = new Ray(transform.position + new Vector3(0, 1.5f, 0), stateMachine.playerTransform.position - transform.position);
 

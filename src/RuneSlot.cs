@@ -32,17 +32,17 @@ public class RuneSlot : MonoBehaviour
 
     public void RefreshEquipRune(Item rune) {
         int counter = 0;
-        foreach (Item id in equipment.GetRuneEquip()) {
-            if(id == rune)
+        foreach (Item item in equipment.GetRuneEquip()) {
+            if(item == rune)
             {
                 switch (Equipment.activeWand)
                 {
                     default:
-                    case 1: listSlot1[counter].sprite = id.GetSprite();
+                    case 1: listSlot1[counter].sprite = item.GetSprite();
                         break;
-                    case 2: listSlot2[counter].sprite = id.GetSprite();
+                    case 2: listSlot2[counter].sprite = item.GetSprite();
                         break;
-                    case 3: listSlot3[counter].sprite = id.GetSprite();
+                    case 3: listSlot3[counter].sprite = item.GetSprite();
                         break;
                 }
             }
@@ -51,7 +51,7 @@ public class RuneSlot : MonoBehaviour
     }
     
     public void UnEquip(int idWand, int id) {
-        int activateWand = Equipment.activeWand;
+        int previousActiveWand = Equipment.activeWand;
         try
         {
             var list = equipment.RemoveRuneEquip(idWand, id);
@@ -66,26 +66,26 @@ public class RuneSlot : MonoBehaviour
         }
         finally
         {
-            Equipment.activeWand = activateWand;
+            Equipment.activeWand = previousActiveWand;
         }
     }
 
     public void RefreshImages() {
         int counter = 0;
-        foreach (Item id in equipment.GetRuneEquipFirstWand()) {
-            listSlot1[counter].sprite = id.GetSprite();
+        foreach (Item item in equipment.GetRuneEquipFirstWand()) {
+            listSlot1[counter].sprite = item.GetSprite();
             counter++;
         }
         
         counter = 0;
-        foreach (Item id in equipment.GetRuneEquipSecondWand()) {
-            listSlot2[counter].sprite = id.GetSprite();
+        foreach (Item item in equipment.GetRuneEquipSecondWand()) {
+            listSlot2[counter].sprite = item.GetSprite();
             counter++;
         }
         
         counter = 0;
-        foreach (Item id in equipment.GetRuneEquipThirdWand()) {
-            listSlot3[counter].sprite = id.GetSprite();
+        foreach (Item item in equipment.GetRuneEquipThirdWand()) {
+            listSlot3[counter].sprite = item.GetSprite();
             counter++;
         }
     }

@@ -6,11 +6,11 @@ public class SFXSource : MonoBehaviour
     public void Play(AudioClip clip, float volume, float pitch)
     {
         AudioSource source = GetComponent<AudioSource>();
-        float lenght = clip.length;
+        float length = clip.length;
         source.PlayOneShot(clip);
         source.pitch = pitch;
         source.volume = volume;
-        Invoke("DestroySelf", lenght / pitch);
+        Invoke("DestroySelf", length / pitch);
     }
 
     private void DestroySelf()

@@ -8,8 +8,8 @@ public class SpawnItemShop : MonoBehaviour
 {
     void Start()
     {
-        int item_type = Random.Range(12, 22); // 12-21
-        int price = new Item { itemType = (Item.TypeItem) item_type, amount = 1 }.GetPrice();
-        PrefabsItem.SpawnItem(transform.position, new Item { itemType = (Item.TypeItem) item_type, amount = 1, price = price }, true);
+        int type = Random.Range(12, 22); // 12-21
+        int price = new Item { itemType = (Item.TypeItem) type, amount = 1 }.GetPrice();
+        PrefabsItem.SpawnItem(transform.position, new Item { itemType = (Item.TypeItem) type, amount = 1, price = price }, true);
     }
 }

@@ -33,11 +33,11 @@ public class StatsItem : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    private void ShowToolTip(string tiptool)
+    private void ShowToolTip(string tooltip)
     {
         gameObject.SetActive(true);
 
-        text.text = tiptool;
+        text.text = tooltip;
 
         Vector2 anchoredPosition;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(transform.parent.GetComponent<RectTransform>(), Input.mousePosition, uiCamera, out anchoredPosition);
@@ -60,9 +60,9 @@ public class StatsItem : MonoBehaviour
     /// Both static wrappers use _instance directly and skip the Instance null log, so they need
     /// Awake to have run first.
     /// </summary>
-    public static void ShowToolTipStatic(string tiptool)
+    public static void ShowToolTipStatic(string tooltip)
     {
-        _instance.ShowToolTip(tiptool);
+        _instance.ShowToolTip(tooltip);
     }
     public static void HideToolTipStatic()
     {

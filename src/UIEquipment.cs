@@ -47,9 +47,9 @@ public class UIEquipment : MonoBehaviour
     {
         if (itemSlots != null)
         {
-            foreach (ItemSlot itemslot in itemSlots)
+            foreach (ItemSlot slot in itemSlots)
             {
-                itemslot.RemoveItem();
+                slot.RemoveItem();
             }
         }
 
@@ -62,13 +62,13 @@ public class UIEquipment : MonoBehaviour
         {
             GameObject itemSlotGameObject = null;
             ItemSlot itemSlot = null;
-            foreach (ItemSlot itemslot in itemSlots)
+            foreach (ItemSlot slot in itemSlots)
             {
 
-                if (itemslot.currentItem == null)
+                if (slot.currentItem == null)
                 {
 
-                    itemSlotGameObject = itemslot.gameObject;
+                    itemSlotGameObject = slot.gameObject;
                     itemSlot = itemSlotGameObject.GetComponent<ItemSlot>();
                     break;
                 }

@@ -36,8 +36,8 @@ public class WandManager : MonoBehaviour
 
     void UpdateWands()
     {
-        foreach (Image sprite in wandSlots)
-            sprite.color = new Color(0.5f, 0.5f, 0.5f, sprite.color.a);
+        foreach (Image slotImage in wandSlots)
+            slotImage.color = new Color(0.5f, 0.5f, 0.5f, slotImage.color.a);
         // Scrolling up lowers the index, and the value wraps around. From slot 0, a scroll of +1
         // gives -1, which the modulo keeps at -1 and the next line turns into 2. A scroll of -1
         // from slot 2 gives 3, which becomes 0.
@@ -60,40 +60,40 @@ public class WandManager : MonoBehaviour
     /// The rune methods take a 1-based id, so id 1 changes wands[0]. Multipliers compound, so two
     /// 1.5 runes give 2.25, while precision adds.
     /// </summary>
-    public void DamageRuneMultiplier(int id, float var)
+    public void DamageRuneMultiplier(int id, float modifier)
     {
         id -= 1;
-        wands[id].damageRuneMultiplier *= var;
+        wands[id].damageRuneMultiplier *= modifier;
     }
 
-    public void SpeedRuneMultiplier(int id, float var)
+    public void SpeedRuneMultiplier(int id, float modifier)
     {
         id -= 1;
-        wands[id].speedRuneMultiplier *= var;
+        wands[id].speedRuneMultiplier *= modifier;
     }
 
-    public void QuickFiringRuneMultiplier(int id, float var)
+    public void QuickFiringRuneMultiplier(int id, float modifier)
     {
         id -= 1;
-        wands[id].quickFiringRuneMultiplier *= var;
+        wands[id].quickFiringRuneMultiplier *= modifier;
     }
 
-    public void PrecisionRuneChance(int id, float var)
+    public void PrecisionRuneChance(int id, float modifier)
     {
         id -= 1;
-        wands[id].precision += var;
+        wands[id].precision += modifier;
     }
 
-    public void PowerRuneMultiplier(int id, float var)
+    public void PowerRuneMultiplier(int id, float modifier)
     {
         id -= 1;
-        wands[id].powerRuneMultiplier *= var;
+        wands[id].powerRuneMultiplier *= modifier;
     }
 
     void UpdateWandsKeyboard(int slot)
     {
-        foreach (Image sprite in wandSlots)
-            sprite.color = new Color(0.5f, 0.5f, 0.5f, sprite.color.a);
+        foreach (Image slotImage in wandSlots)
+            slotImage.color = new Color(0.5f, 0.5f, 0.5f, slotImage.color.a);
         // Picking an empty slot keeps the current wand, but the highlight is still redrawn.
         if (wands[slot] != null)
             currentWand = slot;

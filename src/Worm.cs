@@ -20,21 +20,21 @@ public class Worm : WarriorEnemy
 
     protected override void  OnDeath()
     {
-        Enemy tmp;
+        Enemy enemyScript;
         
         
         while(counter != 0)
         {
             randx = Random.Range(-.5f, .5f);
             randz = Random.Range(-.5f, .5f);
-            Enemy TmpEnemy = objPooler.SpawnFromPool("Czerwmaly",transform.position + new Vector3(randx,0,randz), Quaternion.identity).GetComponent<Enemy>();
+            Enemy smallWorm = objPooler.SpawnFromPool("Czerwmaly",transform.position + new Vector3(randx,0,randz), Quaternion.identity).GetComponent<Enemy>();
             counter--;
-            TmpEnemy.baseSpeed = baseSpeed * 2;
-            TmpEnemy.baseHP = baseHP / 4;
-            TmpEnemy.SetHPToMax();
-            if(tmp = TmpEnemy.GetComponent<Enemy>())
+            smallWorm.baseSpeed = baseSpeed * 2;
+            smallWorm.baseHP = baseHP / 4;
+            smallWorm.SetHPToMax();
+            if(enemyScript = smallWorm.GetComponent<Enemy>())
             {
-               tmp.Init();
+               enemyScript.Init();
             }
             Debug.Log("Spawn Malych Czerwi");
         }

@@ -14,7 +14,7 @@ public class ElementAssetHolder : MonoBehaviour
         {
             if (_instance == null)
             {
-                Debug.LogError($"ElementAssetHolder");
+                Debug.LogError("ElementAssetHolder");
             }
 
             return _instance;

@@ -41,7 +41,7 @@ public class MovementSM : StateMachine
 
     private bool finish = false;
 
-    [SerializeField] private UnityEngine.Video.VideoPlayer VideoClip;
+    [SerializeField] private VideoPlayer VideoClip;
     [SerializeField] private Canvas video;
     [SerializeField] GameObject coins;
 
